@@ -4,10 +4,13 @@
 namespace Talvinor.Tests
 {
 	using System;
+	using System.Collections;
+	using System.Collections.Generic;
 	using System.Reflection;
 	using System.Windows.Forms;
 	using System.Xml;
 	using Talvinor.XlogControl;
+	using Xunit;
 
 	/// <summary>
 	/// Drives a Form1, built as Main builds it, the way a user does: controls are set, buttons clicked.
@@ -32,7 +35,7 @@ namespace Talvinor.Tests
 		/// </summary>
 		public T Get<T>(string field)
 		{
-			return (T)typeof(Form1).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
+			return (T)Field(Form, field);
 		}
 
 		public XmlDocument Configuration
@@ -52,6 +55,74 @@ namespace Talvinor.Tests
 		public int Count(string xpath)
 		{
 			return Configuration.DocumentElement.SelectNodes(xpath).Count;
+		}
+
+		/// <summary>
+		/// Runs the action while a timer answers each modal dialog that it opens, as a user would: a
+		/// file dialog of the form's gets the next of the answers typed in and accepted (it is
+		/// cancelled when none is left), a message box is read and closed. Returns the messages.
+		/// </summary>
+		public List<string> Answer(Action action, params string[] answers)
+		{
+			List<string> messages = new List<string>();
+			Queue<string> left = new Queue<string>(answers);
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				// Closing a form while walking the live collection throws.
+				foreach (Form open in new ArrayList(Application.OpenForms))
+				{
+					if (open.GetType().Name == "MessageBoxForm" && open.Visible)
+					{
+						messages.Add((string)Field(open, "msgbox_text"));
+						open.Close();
+					}
+				}
+				foreach (string name in new string[] { "openFileDialog1", "openFileDialog2", "saveFileDialog1" })
+				{
+					FileDialog dialog = Get<FileDialog>(name);
+					if (!((Form)Field(dialog, "form")).Visible)
+						continue;
+					if (left.Count == 0)
+					{
+						((Button)Field(dialog, "cancelButton")).PerformClick();
+						continue;
+					}
+					((ComboBox)Field(dialog, "fileNameComboBox")).Text = left.Dequeue();
+					((Button)Field(dialog, "openSaveButton")).PerformClick();
+				}
+			};
+			timer.Start();
+			try
+			{
+				action();
+			}
+			finally
+			{
+				timer.Dispose();
+			}
+			Assert.Empty(left);
+			return messages;
+		}
+
+		/// <summary>
+		/// Clicks one of the form's buttons, answering the dialogs it opens as Answer does.
+		/// </summary>
+		public List<string> Click(string button, params string[] answers)
+		{
+			return Answer(delegate { Get<Button>(button).PerformClick(); }, answers);
+		}
+
+		private static object Field(object owner, string name)
+		{
+			for (Type type = owner.GetType(); type != null; type = type.BaseType)
+			{
+				FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+				if (field != null)
+					return field.GetValue(owner);
+			}
+			return null;
 		}
 	}
 }
