@@ -1262,11 +1262,12 @@ namespace Talvinor.XlogControl
 		private void button1_Click(object sender, System.EventArgs e)
 		{
 			// openFileDialog1 is shared by several buttons, so each caller sets the properties it
-			// relies on. CheckFileExists is not set here and stays as the previous caller left it.
+			// relies on.
 			openFileDialog1.AddExtension = true;
 			openFileDialog1.DefaultExt = "xml";
 			openFileDialog1.Title = "Select an existing configuration file";
 			openFileDialog1.Multiselect = false;
+			openFileDialog1.CheckFileExists = true;
 			openFileDialog1.Filter = "Configuration files (*.xml)|*.xml";
 			if (openFileDialog1.ShowDialog() == DialogResult.OK)
 			{
@@ -1575,10 +1576,7 @@ namespace Talvinor.XlogControl
 			openFileDialog1.CheckFileExists = false;
 			openFileDialog1.ShowDialog();
 			logXmlSource.Text = openFileDialog1.FileName;
-			// InnerXml parses the text as markup, so a path containing '<' or '&' throws
-			// XmlException instead of being stored literally. This applies to every InnerXml
-			// assignment of a name or URL in this class.
-			configuration.DocumentElement.SelectSingleNode("logTree").InnerXml = logXmlSource.Text;
+			configuration.DocumentElement.SelectSingleNode("logTree").InnerText = logXmlSource.Text;
 			ViewConfig();
 		}
 
@@ -1592,7 +1590,7 @@ namespace Talvinor.XlogControl
 			openFileDialog1.CheckFileExists = false;
 			openFileDialog1.ShowDialog();
 			webXmlSource.Text = openFileDialog1.FileName;
-			configuration.DocumentElement.SelectSingleNode("webTree").InnerXml = webXmlSource.Text;
+			configuration.DocumentElement.SelectSingleNode("webTree").InnerText = webXmlSource.Text;
 			ViewConfig();
 		}
 
@@ -1606,7 +1604,7 @@ namespace Talvinor.XlogControl
 			openFileDialog1.CheckFileExists = false;
 			openFileDialog1.ShowDialog();
 			webTrendsSource.Text = openFileDialog1.FileName;
-			configuration.DocumentElement.SelectSingleNode("trendsTree").InnerXml = webTrendsSource.Text;
+			configuration.DocumentElement.SelectSingleNode("trendsTree").InnerText = webTrendsSource.Text;
 			ViewConfig();
 		}
 
@@ -1620,31 +1618,31 @@ namespace Talvinor.XlogControl
 			openFileDialog1.CheckFileExists = false;
 			openFileDialog1.ShowDialog();
 			reportDest.Text = openFileDialog1.FileName;
-			configuration.DocumentElement.SelectSingleNode("report").InnerXml = reportDest.Text;
+			configuration.DocumentElement.SelectSingleNode("report").InnerText = reportDest.Text;
 			ViewConfig();
 		}
 
 		private void logXmlSource_TextChanged(object sender, System.EventArgs e)
 		{
-			configuration.DocumentElement.SelectSingleNode("logTree").InnerXml = logXmlSource.Text;
+			configuration.DocumentElement.SelectSingleNode("logTree").InnerText = logXmlSource.Text;
 			ViewConfig();
 		}
 
 		private void webXmlSource_TextChanged(object sender, System.EventArgs e)
 		{
-			configuration.DocumentElement.SelectSingleNode("webTree").InnerXml = webXmlSource.Text;
+			configuration.DocumentElement.SelectSingleNode("webTree").InnerText = webXmlSource.Text;
 			ViewConfig();
 		}
 
 		private void webTrendsSource_TextChanged(object sender, System.EventArgs e)
 		{
-			configuration.DocumentElement.SelectSingleNode("trendsTree").InnerXml = webTrendsSource.Text;
+			configuration.DocumentElement.SelectSingleNode("trendsTree").InnerText = webTrendsSource.Text;
 			ViewConfig();
 		}
 
 		private void reportDest_TextChanged(object sender, System.EventArgs e)
 		{
-			configuration.DocumentElement.SelectSingleNode("report").InnerXml = reportDest.Text;
+			configuration.DocumentElement.SelectSingleNode("report").InnerText = reportDest.Text;
 			ViewConfig();
 		}
 
@@ -1685,7 +1683,7 @@ namespace Talvinor.XlogControl
 			// copies it in.
 			if(aNode != null )
 			{
-				aNode.InnerXml = trendsDest.Text;
+				aNode.InnerText = trendsDest.Text;
 				ViewConfig();
 			}
 		}
@@ -1704,7 +1702,7 @@ namespace Talvinor.XlogControl
 
 			if(aNode != null )
 			{
-				aNode.InnerXml = usageDest.Text;
+				aNode.InnerText = usageDest.Text;
 				ViewConfig();
 			}
 		}
@@ -1723,7 +1721,7 @@ namespace Talvinor.XlogControl
 
 			if(aNode != null )
 			{
-				aNode.InnerXml = targetDest.Text;
+				aNode.InnerText = targetDest.Text;
 				ViewConfig();
 			}	
 		}
@@ -1739,7 +1737,7 @@ namespace Talvinor.XlogControl
 
 				// The element's text is the output page. The box's current text is copied in each
 				// time the report is switched on.
-				trendNode.InnerXml = trendsDest.Text;
+				trendNode.InnerText = trendsDest.Text;
 			}
 			else
 			{
@@ -1760,7 +1758,7 @@ namespace Talvinor.XlogControl
 				if( usageNode == null )
 					usageNode = aNode.AppendChild(configuration.CreateElement("createUsageDiagram"));
 
-				usageNode.InnerXml= usageDest.Text;
+				usageNode.InnerText= usageDest.Text;
 			}
 			else
 			{
@@ -1781,7 +1779,7 @@ namespace Talvinor.XlogControl
 				if( targetNode == null )
 					targetNode = aNode.AppendChild(configuration.CreateElement("createPathsToTargetDiagram"));
 
-				targetNode.InnerXml = targetDest.Text;
+				targetNode.InnerText = targetDest.Text;
 			}
 			else
 			{
@@ -1799,7 +1797,7 @@ namespace Talvinor.XlogControl
 
 			if(aNode != null )
 			{
-				aNode.InnerXml = trendsDest.Text;
+				aNode.InnerText = trendsDest.Text;
 				ViewConfig();
 			}
 		}
@@ -1811,7 +1809,7 @@ namespace Talvinor.XlogControl
 
 			if(aNode != null )
 			{
-				aNode.InnerXml = usageDest.Text;
+				aNode.InnerText = usageDest.Text;
 				ViewConfig();
 			}
 		}
@@ -1822,7 +1820,7 @@ namespace Talvinor.XlogControl
 
 			if(aNode != null )
 			{
-				aNode.InnerXml = targetDest.Text;
+				aNode.InnerText = targetDest.Text;
 				ViewConfig();
 			}
 		}
@@ -1840,7 +1838,7 @@ namespace Talvinor.XlogControl
 					targetCombo.Items.Add(targetCombo.Text);	// add target to list.
 					XmlNode aNode = configuration.DocumentElement.SelectSingleNode("targets");
 					XmlNode eNode = aNode.AppendChild(configuration.CreateElement("target"));
-					eNode.InnerXml = targetCombo.Text;
+					eNode.InnerText = targetCombo.Text;
 					ViewConfig();
 				}
 			}
@@ -2012,7 +2010,7 @@ namespace Talvinor.XlogControl
 
 			if(aNode != null )
 			{
-				aNode.InnerXml = popstatsdest.Text;
+				aNode.InnerText = popstatsdest.Text;
 				ViewConfig();
 			}	
 		}
@@ -2025,7 +2023,7 @@ namespace Talvinor.XlogControl
 				XmlNode popNode = aNode.SelectSingleNode("popularities");
 				if( popNode == null )
 					popNode = aNode.AppendChild(configuration.CreateElement("popularities"));
-				popNode.InnerXml= popstatsdest.Text;
+				popNode.InnerText= popstatsdest.Text;
 			}
 			else
 			{
@@ -2043,7 +2041,7 @@ namespace Talvinor.XlogControl
 
 			if(aNode != null )
 			{
-				aNode.InnerXml = popstatsdest.Text;
+				aNode.InnerText = popstatsdest.Text;
 				ViewConfig();
 			}
 		}
@@ -2171,14 +2169,14 @@ namespace Talvinor.XlogControl
 			// Reached only in fixed mode, where startDate exists. The picker is disabled in
 			// rolling mode.
 			XmlNode aDateRange = configuration.DocumentElement.SelectSingleNode("daterange/startDate");
-			aDateRange.InnerXml = startDatePicker.Text;
+			aDateRange.InnerText = startDatePicker.Text;
 			ViewConfig();
 		}
 
 		private void endDatePicker_ValueChanged(object sender, System.EventArgs e)
 		{
 			XmlNode aDateRange = configuration.DocumentElement.SelectSingleNode("daterange/endDate");
-			aDateRange.InnerXml = endDatePicker.Text;
+			aDateRange.InnerText = endDatePicker.Text;
 			ViewConfig();
 		}
 
@@ -2213,13 +2211,17 @@ namespace Talvinor.XlogControl
 			configuration.DocumentElement.AppendChild(configuration.CreateElement("trendsTree"));
 			configuration.DocumentElement.AppendChild(configuration.CreateElement("report"));
 						
-			// The tree and report elements take the boxes' current text before the boxes are reset
-			// below. Resetting a box to a different value then rewrites its element through
-			// TextChanged.
-			configuration.DocumentElement.SelectSingleNode("logTree").InnerXml = logXmlSource.Text;
-			configuration.DocumentElement.SelectSingleNode("webTree").InnerXml = webXmlSource.Text;
-			configuration.DocumentElement.SelectSingleNode("trendsTree").InnerXml = webTrendsSource.Text;
-			configuration.DocumentElement.SelectSingleNode("report").InnerXml = reportDest.Text;
+			// The tree, report, web name and home page elements take the boxes' current text, and
+			// basic analysis its box's state, before the boxes are reset below. Resetting a box to a
+			// different value then rewrites its element through TextChanged or CheckedChanged.
+			configuration.DocumentElement.SelectSingleNode("logTree").InnerText = logXmlSource.Text;
+			configuration.DocumentElement.SelectSingleNode("webTree").InnerText = webXmlSource.Text;
+			configuration.DocumentElement.SelectSingleNode("trendsTree").InnerText = webTrendsSource.Text;
+			configuration.DocumentElement.SelectSingleNode("report").InnerText = reportDest.Text;
+			configuration.DocumentElement.SelectSingleNode("webPrimaryName").InnerText = webURL.Text;
+			configuration.DocumentElement.SelectSingleNode("webHomePage").InnerText = homepage.Text;
+			if (basicBox.Checked)
+				configuration.DocumentElement.SelectSingleNode("functions").AppendChild(configuration.CreateElement("createWebTrees"));
 			
 			// Assigning Checked or Text runs the matching handler only when the value actually
 			// changes. Those handlers write into the new document.
@@ -2227,12 +2229,16 @@ namespace Talvinor.XlogControl
 			wildcardfiles.Checked = false;
 			rollingDates.Checked = true;
 			fixedDates.Checked = false;
+			rollingDayCount.Value = 90;
 			startDatePicker.Enabled = false;
 			endDatePicker.Enabled = false;
 			filepath.Enabled = false;
 			filepath.Text = "";
 			filespecname.Enabled = false;
 			filespecname.Text = "";
+			// Emptying the boxes can build a logfilespec through their handlers, which fixed files
+			// must not keep.
+			configuration.DocumentElement.SelectSingleNode("logFiles").RemoveAll();
 			webURL.Text = "http://";
 
 			homepage.Text = "default.htm";
@@ -2244,6 +2250,7 @@ namespace Talvinor.XlogControl
 			targetBox.Checked = false;
 			popBox.Checked = false;
             countryBox.Checked = false;
+            searchBox.Checked = false;
 
             // With no file name, the next save asks where to save, and running the batch processor
             // asks for a save first.
@@ -2281,7 +2288,7 @@ namespace Talvinor.XlogControl
                 XmlNode countriesNode = aNode.SelectSingleNode("createCountryAnalysis");
                 if (countriesNode == null)
                     countriesNode = aNode.AppendChild(configuration.CreateElement("createCountryAnalysis"));
-                countriesNode.InnerXml = countriesdest.Text;
+                countriesNode.InnerText = countriesdest.Text;
             }
             else
             {
@@ -2299,7 +2306,7 @@ namespace Talvinor.XlogControl
 
             if (aNode != null)
             {
-                aNode.InnerXml = countriesdest.Text;
+                aNode.InnerText = countriesdest.Text;
                 ViewConfig();
             }
         }
@@ -2318,7 +2325,7 @@ namespace Talvinor.XlogControl
 
             if (aNode != null)
             {
-                aNode.InnerXml = countriesdest.Text;
+                aNode.InnerText = countriesdest.Text;
                 ViewConfig();
             }
         }
@@ -2353,7 +2360,7 @@ namespace Talvinor.XlogControl
                     IPAddress ipFrom = IPAddress.Parse(textFromIP.Text);
                     IPAddress ipTo = IPAddress.Parse(textToIp.Text);
                     item = ipFrom.ToString() + " - " + ipTo.ToString();
-                    if (excludeIPCombo.FindString(item) != -1)
+                    if (excludeIPCombo.FindStringExact(item) != -1)
                     {
                         MessageBox.Show("Ip address/range already excluded!");
                         return;
@@ -2379,7 +2386,7 @@ namespace Talvinor.XlogControl
                 {
                     IPAddress ipFrom = IPAddress.Parse(textFromIP.Text);
                     item = ipFrom.ToString();
-                    if (excludeIPCombo.FindString(item) != -1)
+                    if (excludeIPCombo.FindStringExact(item) != -1)
                     {
                         MessageBox.Show("Ip address/range already excluded!");
                         return;
@@ -2469,7 +2476,7 @@ namespace Talvinor.XlogControl
 
             if (aNode != null)
             {
-                aNode.InnerXml = searchDest.Text;
+                aNode.InnerText = searchDest.Text;
                 ViewConfig();
             }
         }
@@ -2480,7 +2487,7 @@ namespace Talvinor.XlogControl
 
             if (aNode != null)
             {
-                aNode.InnerXml = searchDest.Text;
+                aNode.InnerText = searchDest.Text;
                 ViewConfig();
             }
         }
@@ -2493,7 +2500,7 @@ namespace Talvinor.XlogControl
                 XmlNode searchNode = aNode.SelectSingleNode("createSearchTermsAnalysis");
                 if (searchNode == null)
                     searchNode = aNode.AppendChild(configuration.CreateElement("createSearchTermsAnalysis"));
-                searchNode.InnerXml = searchDest.Text;
+                searchNode.InnerText = searchDest.Text;
             }
             else
             {
@@ -2510,7 +2517,7 @@ namespace Talvinor.XlogControl
             XmlNode aNode = configuration.DocumentElement.SelectSingleNode("webPrimaryName");
             if (aNode != null)
             {
-                aNode.InnerXml = webURL.Text;
+                aNode.InnerText = webURL.Text;
                 ViewConfig();
             }
         }
@@ -2520,7 +2527,7 @@ namespace Talvinor.XlogControl
             XmlNode aNode = configuration.DocumentElement.SelectSingleNode("webHomePage");
             if (aNode != null)
             {
-                aNode.InnerXml = homepage.Text;
+                aNode.InnerText = homepage.Text;
                 ViewConfig();
             }
         }
@@ -2535,7 +2542,7 @@ namespace Talvinor.XlogControl
                 AliasCombo.Items.Add(AliasCombo.Text);	// add target to list.
                 XmlNode aNode = configuration.DocumentElement.SelectSingleNode("aliases");
                 XmlNode eNode = aNode.AppendChild(configuration.CreateElement("webAlias"));
-                eNode.InnerXml = AliasCombo.Text;
+                eNode.InnerText = AliasCombo.Text;
                 ViewConfig();
             }
         }

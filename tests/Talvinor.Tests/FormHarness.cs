@@ -77,6 +77,7 @@ namespace Talvinor.Tests
 					{
 						messages.Add((string)Field(open, "msgbox_text"));
 						open.Close();
+						return;
 					}
 				}
 				foreach (string name in new string[] { "openFileDialog1", "openFileDialog2", "saveFileDialog1" })
@@ -84,13 +85,11 @@ namespace Talvinor.Tests
 					FileDialog dialog = Get<FileDialog>(name);
 					if (!((Form)Field(dialog, "form")).Visible)
 						continue;
-					if (left.Count == 0)
-					{
-						((Button)Field(dialog, "cancelButton")).PerformClick();
-						continue;
-					}
-					((ComboBox)Field(dialog, "fileNameComboBox")).Text = left.Dequeue();
-					((Button)Field(dialog, "openSaveButton")).PerformClick();
+					Button button = (Button)Field(dialog, left.Count == 0 ? "cancelButton" : "openSaveButton");
+					if (left.Count > 0)
+						((ComboBox)Field(dialog, "fileNameComboBox")).Text = left.Dequeue();
+					// Clicked once this tick is over, since the dialog may open a message box.
+					button.BeginInvoke((MethodInvoker)button.PerformClick);
 				}
 			};
 			timer.Start();
@@ -107,11 +106,18 @@ namespace Talvinor.Tests
 		}
 
 		/// <summary>
-		/// Clicks one of the form's buttons, answering the dialogs it opens as Answer does.
+		/// Brings the button's tab to the front and clicks it, answering the dialogs it opens as
+		/// Answer does.
 		/// </summary>
 		public List<string> Click(string button, params string[] answers)
 		{
-			return Answer(delegate { Get<Button>(button).PerformClick(); }, answers);
+			Button target = Get<Button>(button);
+			for (Control parent = target.Parent; parent != null; parent = parent.Parent)
+			{
+				if (parent is TabPage)
+					((TabControl)parent.Parent).SelectedTab = (TabPage)parent;
+			}
+			return Answer(delegate { target.PerformClick(); }, answers);
 		}
 
 		private static object Field(object owner, string name)
