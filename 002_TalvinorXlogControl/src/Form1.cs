@@ -1314,6 +1314,8 @@ namespace Talvinor.XlogControl
 
 				// This matches a startDate anywhere in the document, not only under daterange.
 				XmlNode dateRange = configuration.DocumentElement.SelectSingleNode("//startDate");
+				// endDate is found before fixedDates below rebuilds daterange.
+				XmlNode endDateRange = configuration.DocumentElement.SelectSingleNode("//endDate");
 				if (dateRange != null)
 				{
 					XmlText textNode = (XmlText)dateRange.SelectSingleNode("text()");
@@ -1329,7 +1331,6 @@ namespace Talvinor.XlogControl
 					// be readable in the culture the editor runs under.
 					startDatePicker.Text = textNode.Value;
 				}
-				XmlNode endDateRange = configuration.DocumentElement.SelectSingleNode("//endDate");
 				if (endDateRange != null)
 				{
 					XmlText textNode = (XmlText)endDateRange.SelectSingleNode("text()");
@@ -1408,14 +1409,14 @@ namespace Talvinor.XlogControl
 				XmlNode targetTrees= configuration.DocumentElement.SelectSingleNode("functions/createPathsToTargetDiagram");
 				if (targetTrees != null)
 				{
-					// Checking the box runs targetBox_CheckedChanged, which overwrites the element
-					// with targetDest's current text. The next line puts the loaded name back, so
-					// an element loaded empty ends up holding the box's current text. The same
-					// holds for the other report boxes below.
-					targetBox.Checked = true;
+					// The loaded name goes into the box before the box is checked, since checking
+					// runs targetBox_CheckedChanged, which overwrites the element with targetDest's
+					// current text. An element loaded empty ends up holding the box's current text.
+					// The same holds for the other report boxes below.
 					XmlText textNode = (XmlText)targetTrees.SelectSingleNode("text()");
 					if(textNode != null)
 						targetDest.Text = textNode.Value;
+					targetBox.Checked = true;
 				}
 				else
 					targetBox.Checked = false;
@@ -1423,10 +1424,10 @@ namespace Talvinor.XlogControl
 				XmlNode usageDiagram= configuration.DocumentElement.SelectSingleNode("functions/createUsageDiagram");
 				if (usageDiagram != null)
 				{
-					usageBox.Checked = true;
 					XmlText textNode = (XmlText)usageDiagram.SelectSingleNode("text()");
 					if(textNode != null)
 						usageDest.Text = textNode.Value;
+					usageBox.Checked = true;
 				}
 				else
 					usageBox.Checked = false;
@@ -1434,10 +1435,10 @@ namespace Talvinor.XlogControl
 				XmlNode popstats = configuration.DocumentElement.SelectSingleNode("functions/popularities");
 				if (popstats != null)
 				{
-					popBox.Checked = true;
 					XmlText textNode = (XmlText)popstats.SelectSingleNode("text()");
 					if(textNode != null)
 						popstatsdest.Text = textNode.Value;
+					popBox.Checked = true;
 				}
 				else
 					popBox.Checked = false;
@@ -1445,10 +1446,10 @@ namespace Talvinor.XlogControl
 				XmlNode createTrendsDiagram= configuration.DocumentElement.SelectSingleNode("functions/createTrends");
 				if (createTrendsDiagram != null)
 				{
-					trendBox.Checked = true;
 					XmlText textNode = (XmlText)createTrendsDiagram.SelectSingleNode("text()");
 					if(textNode != null)
 						trendsDest.Text = textNode.Value;
+					trendBox.Checked = true;
 				}
 				else
 					trendBox.Checked = false;
@@ -1456,10 +1457,10 @@ namespace Talvinor.XlogControl
                 XmlNode countries = configuration.DocumentElement.SelectSingleNode("functions/createCountryAnalysis");
                 if (countries != null)
                 {
-                    countryBox.Checked = true;
                     XmlText textNode = (XmlText)countries.SelectSingleNode("text()");
                     if (textNode != null)
                         countriesdest.Text = textNode.Value;
+                    countryBox.Checked = true;
                 }
                 else
                     countryBox.Checked = false;
@@ -1468,10 +1469,10 @@ namespace Talvinor.XlogControl
                 XmlNode search = configuration.DocumentElement.SelectSingleNode("functions/createSearchTermsAnalysis");
                 if (search != null)
                 {
-                    searchBox.Checked = true;
                     XmlText textNode = (XmlText)search.SelectSingleNode("text()");
                     if (textNode != null)
                         searchDest.Text = textNode.Value;
+                    searchBox.Checked = true;
                 }
                 else
                     searchBox.Checked = false;
@@ -2132,11 +2133,12 @@ namespace Talvinor.XlogControl
 				endDatePicker.Enabled = true;
 				rollingDayCount.Enabled = false;
 				XmlNode startDate = aDateRange.AppendChild(configuration.CreateElement("startDate"));
-				// The pickers' displayed text is stored in the current culture's format, and the
-				// loader parses it back the same way.
-				startDate.AppendChild(configuration.CreateTextNode(startDatePicker.Text));
+				// The pickers' dates are stored in the current culture's long date format, as they
+				// display them, and the loader parses them back the same way. Their Text is not
+				// used: under Mono it stays empty until the Dates tab has been shown.
+				startDate.AppendChild(configuration.CreateTextNode(startDatePicker.Value.ToLongDateString()));
 				XmlNode endDate = aDateRange.AppendChild(configuration.CreateElement("endDate"));
-				endDate.AppendChild(configuration.CreateTextNode(endDatePicker.Text));
+				endDate.AppendChild(configuration.CreateTextNode(endDatePicker.Value.ToLongDateString()));
 			}
 			else
 			{
@@ -2169,14 +2171,14 @@ namespace Talvinor.XlogControl
 			// Reached only in fixed mode, where startDate exists. The picker is disabled in
 			// rolling mode.
 			XmlNode aDateRange = configuration.DocumentElement.SelectSingleNode("daterange/startDate");
-			aDateRange.InnerText = startDatePicker.Text;
+			aDateRange.InnerText = startDatePicker.Value.ToLongDateString();
 			ViewConfig();
 		}
 
 		private void endDatePicker_ValueChanged(object sender, System.EventArgs e)
 		{
 			XmlNode aDateRange = configuration.DocumentElement.SelectSingleNode("daterange/endDate");
-			aDateRange.InnerText = endDatePicker.Text;
+			aDateRange.InnerText = endDatePicker.Value.ToLongDateString();
 			ViewConfig();
 		}
 

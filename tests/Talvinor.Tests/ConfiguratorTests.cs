@@ -10,8 +10,21 @@ namespace Talvinor.Tests
 	using Microsoft.Win32;
 	using Xunit;
 
-	public class ConfiguratorTests
+	public class ConfiguratorTests : IDisposable
 	{
+		// A folder of the test's own, with a space in its name.
+		private readonly string folder = Path.Combine(Path.GetTempPath(), "xlog tests " + Guid.NewGuid());
+
+		public ConfiguratorTests()
+		{
+			Directory.CreateDirectory(folder);
+		}
+
+		public void Dispose()
+		{
+			Directory.Delete(folder, true);
+		}
+
 		/// <summary>
 		/// Job 1: the window opens on the default configuration, shown in the preview pane.
 		/// </summary>
@@ -68,6 +81,103 @@ namespace Talvinor.Tests
 		}
 
 		/// <summary>
+		/// Job 6: fixed log files chosen together, or a wildcard folder and name, and the log format.
+		/// </summary>
+		[Fact]
+		public void SourceTabSetsTheLogFilesAndFormat()
+		{
+			using (FormHarness ui = new FormHarness())
+			{
+				string first = Write("ex0601.log", "");
+				string second = Write("ex0602.log", "");
+				ui.Click("logFileSelect", "\"" + first + "\" \"" + second + "\"");
+				Assert.Equal(2, ui.Count("logFiles/logFile"));
+				Assert.Equal(1, ui.Count("logFiles/logFile[text()='" + second + "']"));
+
+				ui.Get<RadioButton>("wildcardfiles").Checked = true;
+				Assert.Equal(0, ui.Count("logFiles/*"));
+				ui.Click("logFileSelect", first);
+				Assert.Equal(folder, ui.Text("logFiles/logfilespec/logspecpath"));
+				Assert.Equal("*.log", ui.Text("logFiles/logfilespec/logspecname"));
+				ui.Get<TextBox>("filepath").Text = "/var/log/web";
+				ui.Get<TextBox>("filespecname").Text = "ex*.log";
+				Assert.Equal("/var/log/web", ui.Text("logFiles/logfilespec/logspecpath"));
+				Assert.Equal("ex*.log", ui.Text("logFiles/logfilespec/logspecname"));
+
+				ui.Get<RadioButton>("fixedfiles").Checked = true;
+				Assert.Equal(0, ui.Count("logFiles/*"));
+
+				ui.Get<RadioButton>("selectIIS").Checked = true;
+				Assert.Equal("W3C", ui.Text("format"));
+				ui.Get<RadioButton>("selectApache").Checked = true;
+				Assert.Equal("NCSA", ui.Text("format"));
+			}
+		}
+
+		/// <summary>
+		/// Job 7: each report box adds or removes its function, which holds the page typed or
+		/// browsed for.
+		/// </summary>
+		[Fact]
+		public void ProcessingTabAddsEachReportWithItsPage()
+		{
+			string[][] reports = new string[][] {
+				new string[] { "trendBox", "trendsDest", "browseTrendsDest", "createTrends" },
+				new string[] { "usageBox", "usageDest", "browseUsageDest", "createUsageDiagram" },
+				new string[] { "targetBox", "targetDest", "browseTargetDest", "createPathsToTargetDiagram" },
+				new string[] { "popBox", "popstatsdest", "browsePopstatsDest", "popularities" },
+				new string[] { "countryBox", "countriesdest", "browseCountriesDest", "createCountryAnalysis" },
+				new string[] { "searchBox", "searchDest", "browseSearchDest", "createSearchTermsAnalysis" } };
+			using (FormHarness ui = new FormHarness())
+			{
+				foreach (string[] report in reports)
+				{
+					CheckBox box = ui.Get<CheckBox>(report[0]);
+					TextBox page = ui.Get<TextBox>(report[1]);
+					string function = "functions/" + report[3];
+					page.Text = "R&D/" + report[3] + ".htm";
+					Assert.Equal(0, ui.Count(function));
+					box.Checked = true;
+					Assert.Equal("R&D/" + report[3] + ".htm", ui.Text(function));
+					page.Text = "typed.htm";
+					Assert.Equal("typed.htm", ui.Text(function));
+					string browsed = Path.Combine(folder, report[3] + ".htm");
+					ui.Click(report[2], browsed);
+					Assert.Equal(browsed, page.Text);
+					Assert.Equal(browsed, ui.Text(function));
+					box.Checked = false;
+					Assert.Equal(0, ui.Count(function));
+				}
+				Assert.Equal(1, ui.Count("functions/*"));
+			}
+		}
+
+		/// <summary>
+		/// Job 8: the intermediate files and the report page are typed or browsed for.
+		/// </summary>
+		[Fact]
+		public void IntermediateTabSetsTheTreesAndReport()
+		{
+			string[][] files = new string[][] {
+				new string[] { "logXmlSource", "browseWebXmlSource", "logTree" },
+				new string[] { "webXmlSource", "browsemapXmlSource", "webTree" },
+				new string[] { "webTrendsSource", "browseTrendXmlSource", "trendsTree" },
+				new string[] { "reportDest", "BrowseReportDest", "report" } };
+			using (FormHarness ui = new FormHarness())
+			{
+				foreach (string[] file in files)
+				{
+					ui.Get<TextBox>(file[0]).Text = "typed " + file[2];
+					Assert.Equal("typed " + file[2], ui.Text(file[2]));
+					string browsed = Path.Combine(folder, file[2] + ".xml");
+					ui.Click(file[1], browsed);
+					Assert.Equal(browsed, ui.Get<TextBox>(file[0]).Text);
+					Assert.Equal(browsed, ui.Text(file[2]));
+				}
+			}
+		}
+
+		/// <summary>
 		/// Job 9: the site's URL and home page are stored as typed; aliases and targets are added
 		/// once each, stored as text, and removed from both the list and the configuration.
 		/// </summary>
@@ -101,6 +211,32 @@ namespace Talvinor.Tests
 				Assert.Equal("download.htm", ui.Text("targets/target"));
 				Assert.Equal(1, ui.Count("targets/target"));
 				Assert.Equal(new object[] { "download.htm" }, targets.Items.Cast<object>());
+			}
+		}
+
+		/// <summary>
+		/// Job 10: fixed start and end dates from the pickers, or a rolling number of days.
+		/// </summary>
+		[Fact]
+		public void DatesTabSetsFixedOrRollingDates()
+		{
+			using (FormHarness ui = new FormHarness())
+			{
+				ui.Get<TabControl>("AliasTab").SelectedTab = ui.Get<TabPage>("dateTab");
+				DateTimePicker start = ui.Get<DateTimePicker>("startDatePicker");
+				ui.Get<RadioButton>("fixedDates").Checked = true;
+				Assert.Equal(0, ui.Count("daterange/rollingdays"));
+				Assert.Equal(start.Value.ToLongDateString(), ui.Text("daterange/startDate"));
+				Assert.Equal(ui.Get<DateTimePicker>("endDatePicker").Value.ToLongDateString(), ui.Text("daterange/endDate"));
+				start.Value = new DateTime(2026, 2, 1);
+				Assert.Equal(new DateTime(2026, 2, 1).ToLongDateString(), ui.Text("daterange/startDate"));
+
+				ui.Get<NumericUpDown>("rollingDayCount").Value = 30;
+				ui.Get<RadioButton>("rollingDates").Checked = true;
+				Assert.Equal(0, ui.Count("daterange/startDate"));
+				Assert.Equal("30", ui.Text("daterange/rollingdays"));
+				ui.Get<NumericUpDown>("rollingDayCount").Value = 60;
+				Assert.Equal("60", ui.Text("daterange/rollingdays"));
 			}
 		}
 
@@ -140,6 +276,99 @@ namespace Talvinor.Tests
 		}
 
 		/// <summary>
+		/// Job 3: an opened file fills every control and becomes the configuration; a second one
+		/// replaces all of it.
+		/// </summary>
+		[Fact]
+		public void OpenConfigFillsTheControlsAndReplacesTheConfiguration()
+		{
+			using (FormHarness ui = new FormHarness())
+			{
+				DateTime start = new DateTime(2026, 3, 1);
+				DateTime end = new DateTime(2026, 5, 31);
+				string first = Write("first.xml", "<analysis><webPrimaryName>http://www.example.com</webPrimaryName>"
+					+ "<aliases><webAlias>http://example.com</webAlias><webAlias>http://www.example.org</webAlias></aliases>"
+					+ "<logFiles><logfilespec><logspecpath>/var/log/web</logspecpath><logspecname>ex*.log</logspecname></logfilespec></logFiles>"
+					+ "<daterange><startDate>" + start.ToLongDateString() + "</startDate><endDate>" + end.ToLongDateString() + "</endDate></daterange>"
+					+ "<functions><createWebTrees /><createTrends>t.htm</createTrends><createUsageDiagram>u.htm</createUsageDiagram>"
+					+ "<createPathsToTargetDiagram>p.htm</createPathsToTargetDiagram><createCountryAnalysis>c.htm</createCountryAnalysis></functions>"
+					+ "<targets><target>order.asp</target><target>download.htm</target></targets><webHomePage>index.asp</webHomePage>"
+					+ "<logTree>l.xml</logTree><webTree>w.xml</webTree><trendsTree>tr.xml</trendsTree><report>r.htm</report>"
+					+ "<exclusions><iprange><ipaddress>192.168.1.1</ipaddress><ipaddress>192.168.1.20</ipaddress></iprange>"
+					+ "<ipaddress>10.0.0.1</ipaddress></exclusions><format>W3C</format></analysis>");
+
+				ui.Click("button1", first);
+
+				Assert.True(ui.Get<RadioButton>("wildcardfiles").Checked);
+				Assert.Equal("/var/log/web", ui.Get<TextBox>("filepath").Text);
+				Assert.Equal("ex*.log", ui.Get<TextBox>("filespecname").Text);
+				Assert.True(ui.Get<RadioButton>("fixedDates").Checked);
+				Assert.Equal(start, ui.Get<DateTimePicker>("startDatePicker").Value.Date);
+				Assert.Equal(end, ui.Get<DateTimePicker>("endDatePicker").Value.Date);
+				Assert.True(ui.Get<CheckBox>("trendBox").Checked);
+				Assert.Equal("u.htm", ui.Get<TextBox>("usageDest").Text);
+				Assert.Equal("p.htm", ui.Get<TextBox>("targetDest").Text);
+				Assert.True(ui.Get<CheckBox>("countryBox").Checked);
+				Assert.False(ui.Get<CheckBox>("popBox").Checked);
+				Assert.Equal("index.asp", ui.Get<TextBox>("homepage").Text);
+				Assert.Equal("r.htm", ui.Get<TextBox>("reportDest").Text);
+				Assert.Equal(2, ui.Get<ComboBox>("AliasCombo").Items.Count);
+				Assert.Equal(new object[] { "order.asp", "download.htm" }, ui.Get<ComboBox>("targetCombo").Items.Cast<object>());
+				Assert.Equal(new object[] { "192.168.1.1 - 192.168.1.20", "10.0.0.1" }, ui.Get<ComboBox>("excludeIPCombo").Items.Cast<object>());
+				Assert.True(ui.Get<RadioButton>("selectIIS").Checked);
+				Assert.Equal(Shape(Load(first)), Shape(ui.Configuration));
+
+				string second = Write("second.xml", "<analysis><webPrimaryName>http://b.example</webPrimaryName><aliases />"
+					+ "<logFiles><logFile>/logs/a.log</logFile><logFile>/logs/b.log</logFile></logFiles>"
+					+ "<daterange><rollingdays>45</rollingdays></daterange><functions><createSearchTermsAnalysis>s.htm</createSearchTermsAnalysis></functions>"
+					+ "<targets /><webHomePage>default.asp</webHomePage><logTree>weblog.xml</logTree><webTree>webmap.xml</webTree>"
+					+ "<trendsTree>webtrends.xml</trendsTree><report>report.htm</report><format>NCSA</format></analysis>");
+
+				ui.Click("button1", second);
+
+				Assert.True(ui.Get<RadioButton>("fixedfiles").Checked);
+				Assert.Equal("", ui.Get<TextBox>("filepath").Text);
+				Assert.True(ui.Get<RadioButton>("rollingDates").Checked);
+				Assert.Equal(45, ui.Get<NumericUpDown>("rollingDayCount").Value);
+				Assert.False(ui.Get<CheckBox>("basicBox").Checked);
+				Assert.False(ui.Get<CheckBox>("trendBox").Checked);
+				Assert.True(ui.Get<CheckBox>("searchBox").Checked);
+				Assert.Equal("s.htm", ui.Get<TextBox>("searchDest").Text);
+				Assert.Empty(ui.Get<ComboBox>("AliasCombo").Items);
+				Assert.Empty(ui.Get<ComboBox>("targetCombo").Items);
+				Assert.Empty(ui.Get<ComboBox>("excludeIPCombo").Items);
+				Assert.True(ui.Get<RadioButton>("selectApache").Checked);
+				Assert.Equal(Shape(Load(second)), Shape(ui.Configuration));
+			}
+		}
+
+		/// <summary>
+		/// Job 4: the first save asks for a file, a later one overwrites it without asking, and the
+		/// file opened again gives the same configuration.
+		/// </summary>
+		[Fact]
+		public void SaveConfigAsksOnceThenOverwritesTheSameFile()
+		{
+			using (FormHarness ui = new FormHarness())
+			{
+				string file = Path.Combine(folder, "site.xml");
+				ui.Get<TextBox>("webURL").Text = "http://www.example.com";
+				ui.Click("saveConfig", file);
+				Assert.Equal("http://www.example.com", Load(file).SelectSingleNode("analysis/webPrimaryName").InnerText);
+
+				ui.Get<TextBox>("homepage").Text = "index.asp";
+				// A dialog opened now would be cancelled, and nothing saved.
+				ui.Click("saveConfig");
+				Assert.Equal("index.asp", Load(file).SelectSingleNode("analysis/webHomePage").InnerText);
+
+				string saved = Shape(ui.Configuration);
+				ui.Click("newConfig");
+				ui.Click("button1", file);
+				Assert.Equal(saved, Shape(ui.Configuration));
+			}
+		}
+
+		/// <summary>
 		/// Job 3: after a browse, which lets its dialog name a file that does not exist, Open config.
 		/// still refuses a missing file and keeps the configuration.
 		/// </summary>
@@ -167,6 +396,20 @@ namespace Talvinor.Tests
 			return string.Join("|", document.SelectNodes("//*").Cast<XmlNode>().Select(node => node.Name + "=" + node.SelectSingleNode("text()")?.Value));
 		}
 
+		private string Write(string name, string text)
+		{
+			string file = Path.Combine(folder, name);
+			File.WriteAllText(file, text);
+			return file;
+		}
+
+		private static XmlDocument Load(string file)
+		{
+			XmlDocument document = new XmlDocument();
+			document.Load(file);
+			return document;
+		}
+
 		private const string XlogKey = @"SOFTWARE\talvinor\XLog";
 		private static readonly string StandIn = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "XLogBatch.exe");
 
@@ -177,8 +420,6 @@ namespace Talvinor.Tests
 		[Fact]
 		public void RunXlogStartsTheBatchProcessorOnTheSavedFile()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "xlog run " + Guid.NewGuid());
-			Directory.CreateDirectory(folder);
 			using (FormHarness ui = new FormHarness())
 			{
 				object old = SetRuntime(StandIn);
@@ -203,7 +444,6 @@ namespace Talvinor.Tests
 				finally
 				{
 					SetRuntime(old);
-					Directory.Delete(folder, true);
 				}
 			}
 		}

@@ -6,6 +6,7 @@ namespace Talvinor.Tests
 	using System;
 	using System.Collections;
 	using System.Collections.Generic;
+	using System.IO;
 	using System.Reflection;
 	using System.Windows.Forms;
 	using System.Xml;
@@ -87,7 +88,16 @@ namespace Talvinor.Tests
 						continue;
 					Button button = (Button)Field(dialog, left.Count == 0 ? "cancelButton" : "openSaveButton");
 					if (left.Count > 0)
-						((ComboBox)Field(dialog, "fileNameComboBox")).Text = left.Dequeue();
+					{
+						// Mono's dialog refuses a file while the folder it shows is missing, so it is
+						// first shown the answer's folder, as a user goes there.
+						string answer = left.Dequeue();
+						string folder = Path.GetDirectoryName(answer.Trim('"').Split('"')[0]);
+						object view = Field(dialog, "mwfFileView");
+						view.GetType().GetMethod("ChangeDirectory", new Type[] { typeof(object), typeof(string), typeof(string) })
+							.Invoke(view, new object[] { null, folder, null });
+						((ComboBox)Field(dialog, "fileNameComboBox")).Text = answer;
+					}
 					// Clicked once this tick is over, since the dialog may open a message box.
 					button.BeginInvoke((MethodInvoker)button.PerformClick);
 				}
