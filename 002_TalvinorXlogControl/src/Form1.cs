@@ -1531,7 +1531,8 @@ namespace Talvinor.XlogControl
 				openFileDialog2.Title = "Select one or more log files";
 			openFileDialog2.Multiselect = true;
 			openFileDialog2.Filter = "Web log files (*.log)|*.log";
-			openFileDialog2.ShowDialog();
+			if (openFileDialog2.ShowDialog() != DialogResult.OK)
+				return;
 			// I now have all the information about the source logs I could need.
 
 			XmlNode logFiles = configuration.DocumentElement.SelectSingleNode("logFiles");
@@ -1575,7 +1576,8 @@ namespace Talvinor.XlogControl
 			openFileDialog1.Multiselect = false;
 			openFileDialog1.Filter = "Intermediate files (*.xml)|*.xml";
 			openFileDialog1.CheckFileExists = false;
-			openFileDialog1.ShowDialog();
+			if (openFileDialog1.ShowDialog() != DialogResult.OK)
+				return;
 			logXmlSource.Text = openFileDialog1.FileName;
 			configuration.DocumentElement.SelectSingleNode("logTree").InnerText = logXmlSource.Text;
 			ViewConfig();
@@ -1589,7 +1591,8 @@ namespace Talvinor.XlogControl
 			openFileDialog1.Multiselect = false;
 			openFileDialog1.Filter = "Intermediate files (*.xml)|*.xml";
 			openFileDialog1.CheckFileExists = false;
-			openFileDialog1.ShowDialog();
+			if (openFileDialog1.ShowDialog() != DialogResult.OK)
+				return;
 			webXmlSource.Text = openFileDialog1.FileName;
 			configuration.DocumentElement.SelectSingleNode("webTree").InnerText = webXmlSource.Text;
 			ViewConfig();
@@ -1603,7 +1606,8 @@ namespace Talvinor.XlogControl
 			openFileDialog1.Multiselect = false;
 			openFileDialog1.Filter = "Intermediate files (*.xml)|*.xml";
 			openFileDialog1.CheckFileExists = false;
-			openFileDialog1.ShowDialog();
+			if (openFileDialog1.ShowDialog() != DialogResult.OK)
+				return;
 			webTrendsSource.Text = openFileDialog1.FileName;
 			configuration.DocumentElement.SelectSingleNode("trendsTree").InnerText = webTrendsSource.Text;
 			ViewConfig();
@@ -1617,7 +1621,8 @@ namespace Talvinor.XlogControl
 			openFileDialog1.Multiselect = false;
 			openFileDialog1.Filter = "web pages (*.htm)|*.htm";
 			openFileDialog1.CheckFileExists = false;
-			openFileDialog1.ShowDialog();
+			if (openFileDialog1.ShowDialog() != DialogResult.OK)
+				return;
 			reportDest.Text = openFileDialog1.FileName;
 			configuration.DocumentElement.SelectSingleNode("report").InnerText = reportDest.Text;
 			ViewConfig();
@@ -1675,7 +1680,8 @@ namespace Talvinor.XlogControl
 			openFileDialog1.Multiselect = false;
 			openFileDialog1.Filter = "web pages (*.htm)|*.htm";
 			openFileDialog1.CheckFileExists = false;
-			openFileDialog1.ShowDialog();
+			if (openFileDialog1.ShowDialog() != DialogResult.OK)
+				return;
 			trendsDest.Text = openFileDialog1.FileName;
 			XmlNode aNode = configuration.DocumentElement.SelectSingleNode("functions/createTrends");
 
@@ -1697,7 +1703,8 @@ namespace Talvinor.XlogControl
 			openFileDialog1.Multiselect = false;
 			openFileDialog1.Filter = "web pages (*.htm)|*.htm";
 			openFileDialog1.CheckFileExists = false;
-			openFileDialog1.ShowDialog();
+			if (openFileDialog1.ShowDialog() != DialogResult.OK)
+				return;
 			usageDest.Text = openFileDialog1.FileName;
 			XmlNode aNode = configuration.DocumentElement.SelectSingleNode("functions/createUsageDiagram");
 
@@ -1716,7 +1723,8 @@ namespace Talvinor.XlogControl
 			openFileDialog1.Multiselect = false;
 			openFileDialog1.Filter = "web pages (*.htm)|*.htm";
 			openFileDialog1.CheckFileExists = false;
-			openFileDialog1.ShowDialog();
+			if (openFileDialog1.ShowDialog() != DialogResult.OK)
+				return;
 			targetDest.Text = openFileDialog1.FileName;
 			XmlNode aNode = configuration.DocumentElement.SelectSingleNode("functions/createPathsToTargetDiagram");
 
@@ -1887,11 +1895,12 @@ namespace Talvinor.XlogControl
 			const string xlogRegistryName = @"SOFTWARE\talvinor\XLog";
 			try 
 			{
-				// Opening HKLM for writing needs administrator rights. A missing key gives a null
-				// reger; that case, a missing value and a denied access all end in the catch,
-				// which asks the user for the executable.
-				RegistryKey reger = Registry.LocalMachine.OpenSubKey(xlogRegistryName, true);
+				// The key is only read, which needs no administrator rights. A missing key gives a
+				// null reger; that case and a missing value end in the catch, which asks the user
+				// for the executable.
+				RegistryKey reger = Registry.LocalMachine.OpenSubKey(xlogRegistryName);
 				xlogPath = (string)reger.GetValue("runtime");
+				reger.Close();
 				if (xlogPath == null)
 						throw new Exception();
 			}
@@ -1946,23 +1955,29 @@ namespace Talvinor.XlogControl
 			openFileDialog1.Multiselect = false;
 			openFileDialog1.Filter = "executables (*.exe)|*.exe";
 			openFileDialog1.CheckFileExists = true;
-			openFileDialog1.ShowDialog();
-
-			string xlog = openFileDialog1.FileName;
+			// A cancelled dialog gives no file, whatever name it kept from an earlier use.
+			string xlog = openFileDialog1.ShowDialog() == DialogResult.OK ? openFileDialog1.FileName : "";
 			if(xlog.Length == 0) {
 				MessageBox.Show("You must select a valid executable!");
 				return "";
 			}
 
 			// all is now well.
-			Registry.LocalMachine.CreateSubKey(fullpath);
-			// The key is created just above if it is missing, so this writable open finds it. Both
-			// steps need write access to HKLM.
-			RegistryKey reger = Registry.LocalMachine.OpenSubKey(fullpath, true);
-			// The chosen executable is stored under "runtime" so the next run finds it without
-			// asking.
-			reger.SetValue("runtime", xlog);
-			reger.Close();
+			try
+			{
+				Registry.LocalMachine.CreateSubKey(fullpath).Close();
+				// The key is created just above if it is missing, so this writable open finds it. Both
+				// steps need write access to HKLM. Without it the catch below lets this run go on with
+				// the chosen executable, which is then not stored.
+				RegistryKey reger = Registry.LocalMachine.OpenSubKey(fullpath, true);
+				// The chosen executable is stored under "runtime" so the next run finds it without
+				// asking.
+				reger.SetValue("runtime", xlog);
+				reger.Close();
+			}
+			catch
+			{
+			}
 			return xlog;
 		}
 
@@ -1985,7 +2000,8 @@ namespace Talvinor.XlogControl
 			// embedded at the project root under a default namespace equal to the assembly name.
 			// Otherwise GetManifestResourceStream returns null and the load fails.
 			string resourceName = myAssembly.GetName().Name + ".log_analysis.xslt";
-			xslDoc.Load(myAssembly.GetManifestResourceStream(resourceName));
+			using (Stream xslStream = myAssembly.GetManifestResourceStream(resourceName))
+				xslDoc.Load(xslStream);
 
 			myTransform.Load(xslDoc);
 			StringWriter aStringWriter = new StringWriter();
@@ -2005,7 +2021,8 @@ namespace Talvinor.XlogControl
 			openFileDialog1.Multiselect = false;
 			openFileDialog1.Filter = "web pages (*.htm)|*.htm";
 			openFileDialog1.CheckFileExists = false;
-			openFileDialog1.ShowDialog();
+			if (openFileDialog1.ShowDialog() != DialogResult.OK)
+				return;
 			popstatsdest.Text = openFileDialog1.FileName;
 			XmlNode aNode = configuration.DocumentElement.SelectSingleNode("functions/popularities");
 
@@ -2321,7 +2338,8 @@ namespace Talvinor.XlogControl
             openFileDialog1.Multiselect = false;
             openFileDialog1.Filter = "web pages (*.htm)|*.htm";
             openFileDialog1.CheckFileExists = false;
-            openFileDialog1.ShowDialog();
+            if (openFileDialog1.ShowDialog() != DialogResult.OK)
+                return;
             countriesdest.Text = openFileDialog1.FileName;
             XmlNode aNode = configuration.DocumentElement.SelectSingleNode("functions/createCountryAnalysis");
 
@@ -2472,7 +2490,8 @@ namespace Talvinor.XlogControl
             openFileDialog1.Multiselect = false;
             openFileDialog1.Filter = "web pages (*.htm)|*.htm";
             openFileDialog1.CheckFileExists = false;
-            openFileDialog1.ShowDialog();
+            if (openFileDialog1.ShowDialog() != DialogResult.OK)
+                return;
             searchDest.Text = openFileDialog1.FileName;
             XmlNode aNode = configuration.DocumentElement.SelectSingleNode("functions/createSearchTermsAnalysis");
 

@@ -103,6 +103,10 @@ namespace Talvinor.Tests
 				ui.Get<TextBox>("filespecname").Text = "ex*.log";
 				Assert.Equal("/var/log/web", ui.Text("logFiles/logfilespec/logspecpath"));
 				Assert.Equal("ex*.log", ui.Text("logFiles/logfilespec/logspecname"));
+				// A cancelled dialog changes nothing.
+				ui.Click("logFileSelect");
+				Assert.Equal("/var/log/web", ui.Text("logFiles/logfilespec/logspecpath"));
+				Assert.Equal("ex*.log", ui.Text("logFiles/logfilespec/logspecname"));
 
 				ui.Get<RadioButton>("fixedfiles").Checked = true;
 				Assert.Equal(0, ui.Count("logFiles/*"));
@@ -145,6 +149,10 @@ namespace Talvinor.Tests
 					ui.Click(report[2], browsed);
 					Assert.Equal(browsed, page.Text);
 					Assert.Equal(browsed, ui.Text(function));
+					// A cancelled browse keeps the page typed.
+					page.Text = "kept.htm";
+					ui.Click(report[2]);
+					Assert.Equal("kept.htm", ui.Text(function));
 					box.Checked = false;
 					Assert.Equal(0, ui.Count(function));
 				}
@@ -173,6 +181,10 @@ namespace Talvinor.Tests
 					ui.Click(file[1], browsed);
 					Assert.Equal(browsed, ui.Get<TextBox>(file[0]).Text);
 					Assert.Equal(browsed, ui.Text(file[2]));
+					// A cancelled browse keeps the name typed.
+					ui.Get<TextBox>(file[0]).Text = "kept " + file[2];
+					ui.Click(file[1]);
+					Assert.Equal("kept " + file[2], ui.Text(file[2]));
 				}
 			}
 		}
@@ -449,8 +461,9 @@ namespace Talvinor.Tests
 		}
 
 		/// <summary>
-		/// Job 5: with no runtime in the registry Run Xlog asks for the executable and stores it,
-		/// then refuses to run a configuration that was never saved.
+		/// Job 5: with no runtime in the registry Run Xlog asks for the executable, stores nothing
+		/// when that is cancelled after another dialog's use, else stores the one chosen, then
+		/// refuses to run a configuration that was never saved.
 		/// </summary>
 		[Fact]
 		public void RunXlogAsksForTheBatchProcessorOnceAndRefusesWhileUnsaved()
@@ -460,6 +473,9 @@ namespace Talvinor.Tests
 				object old = SetRuntime(null);
 				try
 				{
+					ui.Click("BrowseReportDest", Path.Combine(folder, "report.htm"));
+					Assert.Equal(new string[] { "You must select a valid executable!", "Please save the configuration file before running Xlog" }, ui.Click("runXlog"));
+					Assert.Null(Registry.LocalMachine.OpenSubKey(XlogKey).GetValue("runtime"));
 					List<string> messages = ui.Click("runXlog", StandIn);
 					Assert.Equal(new string[] { "Please save the configuration file before running Xlog" }, messages);
 					Assert.Equal(StandIn, Registry.LocalMachine.OpenSubKey(XlogKey).GetValue("runtime"));
