@@ -20,7 +20,7 @@ namespace Talvinor.XlogControl
 	public class Form1 : System.Windows.Forms.Form
 	{
 		private System.Windows.Forms.OpenFileDialog openFileDialog1;
-		private System.Windows.Forms.Button button1;
+		private System.Windows.Forms.Button openConfig;
 		private System.Windows.Forms.OpenFileDialog openFileDialog2;
 		private System.Xml.XmlDocument configuration;
 		private System.String sExistingFileName;
@@ -33,16 +33,16 @@ namespace Talvinor.XlogControl
 		private bool xmlMinerAvailable;
 		private System.Windows.Forms.TabPage tabPage1;
 		private System.Windows.Forms.TabPage tabPage3;
-		private System.Windows.Forms.Button BrowseReportDest;
+		private System.Windows.Forms.Button browseReportDest;
 		private System.Windows.Forms.TextBox reportDest;
 		private System.Windows.Forms.Label label9;
 		private System.Windows.Forms.Button browseTrendXmlSource;
 		private System.Windows.Forms.TextBox webTrendsSource;
 		private System.Windows.Forms.Label label8;
-		private System.Windows.Forms.Button browsemapXmlSource;
+		private System.Windows.Forms.Button browseWebXmlSource;
 		private System.Windows.Forms.TextBox webXmlSource;
 		private System.Windows.Forms.Label label7;
-		private System.Windows.Forms.Button browseWebXmlSource;
+		private System.Windows.Forms.Button browseLogXmlSource;
 		private System.Windows.Forms.TextBox logXmlSource;
 		private System.Windows.Forms.Label label6;
         private System.Windows.Forms.TabPage tabPage2;
@@ -65,7 +65,7 @@ namespace Talvinor.XlogControl
 		private System.Windows.Forms.Button targetAdd;
 		private System.Windows.Forms.ComboBox targetCombo;
 		private System.Windows.Forms.Label label10;
-		private System.Windows.Forms.TabControl AliasTab;
+		private System.Windows.Forms.TabControl configTabs;
 		private System.Windows.Forms.Button logFileSelect;
 		private System.Windows.Forms.TabPage dateTab;
 		private System.Windows.Forms.Button newConfig;
@@ -156,7 +156,7 @@ namespace Talvinor.XlogControl
 		{
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(Form1));
 			this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
-			this.button1 = new System.Windows.Forms.Button();
+			this.openConfig = new System.Windows.Forms.Button();
 			this.openFileDialog2 = new System.Windows.Forms.OpenFileDialog();
 			this.configView = new System.Windows.Forms.RichTextBox();
 			this.helpProvider1 = new System.Windows.Forms.HelpProvider();
@@ -166,13 +166,13 @@ namespace Talvinor.XlogControl
 			this.wildcardfiles = new System.Windows.Forms.RadioButton();
 			this.fixedfiles = new System.Windows.Forms.RadioButton();
 			this.logFileSelect = new System.Windows.Forms.Button();
-			this.BrowseReportDest = new System.Windows.Forms.Button();
+			this.browseReportDest = new System.Windows.Forms.Button();
 			this.reportDest = new System.Windows.Forms.TextBox();
 			this.browseTrendXmlSource = new System.Windows.Forms.Button();
 			this.webTrendsSource = new System.Windows.Forms.TextBox();
-			this.browsemapXmlSource = new System.Windows.Forms.Button();
-			this.webXmlSource = new System.Windows.Forms.TextBox();
 			this.browseWebXmlSource = new System.Windows.Forms.Button();
+			this.webXmlSource = new System.Windows.Forms.TextBox();
+			this.browseLogXmlSource = new System.Windows.Forms.Button();
 			this.logXmlSource = new System.Windows.Forms.TextBox();
 			this.browsePopstatsDest = new System.Windows.Forms.Button();
 			this.popBox = new System.Windows.Forms.CheckBox();
@@ -190,7 +190,7 @@ namespace Talvinor.XlogControl
 			this.targetRemove = new System.Windows.Forms.Button();
 			this.targetAdd = new System.Windows.Forms.Button();
 			this.targetCombo = new System.Windows.Forms.ComboBox();
-			this.AliasTab = new System.Windows.Forms.TabControl();
+			this.configTabs = new System.Windows.Forms.TabControl();
 			this.tabPage1 = new System.Windows.Forms.TabPage();
 			this.groupBox2 = new System.Windows.Forms.GroupBox();
 			this.selectApache = new System.Windows.Forms.RadioButton();
@@ -243,7 +243,7 @@ namespace Talvinor.XlogControl
 			this.newConfig = new System.Windows.Forms.Button();
 			this.saveConfig = new System.Windows.Forms.Button();
 			this.saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
-			this.AliasTab.SuspendLayout();
+			this.configTabs.SuspendLayout();
 			this.tabPage1.SuspendLayout();
 			this.groupBox2.SuspendLayout();
 			this.groupBox1.SuspendLayout();
@@ -256,14 +256,14 @@ namespace Talvinor.XlogControl
 			this.groupBox3.SuspendLayout();
 			this.SuspendLayout();
 			// 
-			// button1
+			// openConfig
 			// 
-			this.button1.Location = new System.Drawing.Point(96, 288);
-			this.button1.Name = "button1";
-			this.button1.Size = new System.Drawing.Size(80, 23);
-			this.button1.TabIndex = 0;
-			this.button1.Text = "Open config.";
-			this.button1.Click += new System.EventHandler(this.button1_Click);
+			this.openConfig.Location = new System.Drawing.Point(96, 288);
+			this.openConfig.Name = "openConfig";
+			this.openConfig.Size = new System.Drawing.Size(80, 23);
+			this.openConfig.TabIndex = 0;
+			this.openConfig.Text = "Open config.";
+			this.openConfig.Click += new System.EventHandler(this.openConfig_Click);
 			// 
 			// configView
 			// 
@@ -331,7 +331,7 @@ namespace Talvinor.XlogControl
 			this.fixedfiles.Size = new System.Drawing.Size(56, 24);
 			this.fixedfiles.TabIndex = 19;
 			this.fixedfiles.Text = "Fixed";
-			this.fixedfiles.CheckedChanged += new System.EventHandler(this.radioButton1_CheckedChanged);
+			this.fixedfiles.CheckedChanged += new System.EventHandler(this.fixedfiles_CheckedChanged);
 			// 
 			// logFileSelect
 			// 
@@ -345,18 +345,18 @@ namespace Talvinor.XlogControl
 			this.logFileSelect.Text = "Browse...";
 			this.logFileSelect.Click += new System.EventHandler(this.logFileSelect_Click);
 			// 
-			// BrowseReportDest
+			// browseReportDest
 			// 
-			this.helpProvider1.SetHelpString(this.BrowseReportDest, "Allows you to browse for the path and filename of the report  web page. This hold" +
+			this.helpProvider1.SetHelpString(this.browseReportDest, "Allows you to browse for the path and filename of the report  web page. This hold" +
 				"s the processing data, a record of the files produced, any errors, and the times" +
 				" at which events occured.");
-			this.BrowseReportDest.Location = new System.Drawing.Point(248, 208);
-			this.BrowseReportDest.Name = "BrowseReportDest";
-			this.helpProvider1.SetShowHelp(this.BrowseReportDest, true);
-			this.BrowseReportDest.Size = new System.Drawing.Size(56, 23);
-			this.BrowseReportDest.TabIndex = 11;
-			this.BrowseReportDest.Text = "browse";
-			this.BrowseReportDest.Click += new System.EventHandler(this.BrowseReportDest_Click);
+			this.browseReportDest.Location = new System.Drawing.Point(248, 208);
+			this.browseReportDest.Name = "browseReportDest";
+			this.helpProvider1.SetShowHelp(this.browseReportDest, true);
+			this.browseReportDest.Size = new System.Drawing.Size(56, 23);
+			this.browseReportDest.TabIndex = 11;
+			this.browseReportDest.Text = "browse";
+			this.browseReportDest.Click += new System.EventHandler(this.browseReportDest_Click);
 			// 
 			// reportDest
 			// 
@@ -396,18 +396,18 @@ namespace Talvinor.XlogControl
 			this.webTrendsSource.Text = "webtrends.xml";
 			this.webTrendsSource.TextChanged += new System.EventHandler(this.webTrendsSource_TextChanged);
 			// 
-			// browsemapXmlSource
+			// browseWebXmlSource
 			// 
-			this.helpProvider1.SetHelpString(this.browsemapXmlSource, "Allows you to browse for the path and filename of the weblog intermediate file. " +
+			this.helpProvider1.SetHelpString(this.browseWebXmlSource, "Allows you to browse for the path and filename of the weblog intermediate file. " +
 				"This holds the webmap information consisting of referring and internal pages, li" +
 				"nks between them and their usages. ");
-			this.browsemapXmlSource.Location = new System.Drawing.Point(248, 73);
-			this.browsemapXmlSource.Name = "browsemapXmlSource";
-			this.helpProvider1.SetShowHelp(this.browsemapXmlSource, true);
-			this.browsemapXmlSource.Size = new System.Drawing.Size(56, 23);
-			this.browsemapXmlSource.TabIndex = 5;
-			this.browsemapXmlSource.Text = "browse";
-			this.browsemapXmlSource.Click += new System.EventHandler(this.browsemapXmlSource_Click);
+			this.browseWebXmlSource.Location = new System.Drawing.Point(248, 73);
+			this.browseWebXmlSource.Name = "browseWebXmlSource";
+			this.helpProvider1.SetShowHelp(this.browseWebXmlSource, true);
+			this.browseWebXmlSource.Size = new System.Drawing.Size(56, 23);
+			this.browseWebXmlSource.TabIndex = 5;
+			this.browseWebXmlSource.Text = "browse";
+			this.browseWebXmlSource.Click += new System.EventHandler(this.browseWebXmlSource_Click);
 			// 
 			// webXmlSource
 			// 
@@ -422,17 +422,17 @@ namespace Talvinor.XlogControl
 			this.webXmlSource.Text = "webmap.xml";
 			this.webXmlSource.TextChanged += new System.EventHandler(this.webXmlSource_TextChanged);
 			// 
-			// browseWebXmlSource
+			// browseLogXmlSource
 			// 
-			this.helpProvider1.SetHelpString(this.browseWebXmlSource, "Allows you to browse for the weblog intermediate file. This holds the weblog inf" +
+			this.helpProvider1.SetHelpString(this.browseLogXmlSource, "Allows you to browse for the weblog intermediate file. This holds the weblog inf" +
 				"ormation formatted into sessions. ");
-			this.browseWebXmlSource.Location = new System.Drawing.Point(248, 17);
-			this.browseWebXmlSource.Name = "browseWebXmlSource";
-			this.helpProvider1.SetShowHelp(this.browseWebXmlSource, true);
-			this.browseWebXmlSource.Size = new System.Drawing.Size(56, 23);
-			this.browseWebXmlSource.TabIndex = 2;
-			this.browseWebXmlSource.Text = "browse";
-			this.browseWebXmlSource.Click += new System.EventHandler(this.browseWebXmlSource_Click);
+			this.browseLogXmlSource.Location = new System.Drawing.Point(248, 17);
+			this.browseLogXmlSource.Name = "browseLogXmlSource";
+			this.helpProvider1.SetShowHelp(this.browseLogXmlSource, true);
+			this.browseLogXmlSource.Size = new System.Drawing.Size(56, 23);
+			this.browseLogXmlSource.TabIndex = 2;
+			this.browseLogXmlSource.Text = "browse";
+			this.browseLogXmlSource.Click += new System.EventHandler(this.browseLogXmlSource_Click);
 			// 
 			// logXmlSource
 			// 
@@ -596,7 +596,7 @@ namespace Talvinor.XlogControl
 			this.trendsDest.Size = new System.Drawing.Size(152, 20);
 			this.trendsDest.TabIndex = 22;
 			this.trendsDest.Text = "trends.htm";
-			this.trendsDest.TextChanged += new System.EventHandler(this.TrendsDest_TextChanged);
+			this.trendsDest.TextChanged += new System.EventHandler(this.trendsDest_TextChanged);
 			// 
 			// targetRemove
 			// 
@@ -632,22 +632,22 @@ namespace Talvinor.XlogControl
 			this.targetCombo.Size = new System.Drawing.Size(280, 21);
 			this.targetCombo.TabIndex = 31;
 			// 
-			// AliasTab
+			// configTabs
 			// 
-			this.AliasTab.Controls.Add(this.tabPage1);
-			this.AliasTab.Controls.Add(this.tabPage2);
-			this.AliasTab.Controls.Add(this.tabPage3);
-			this.AliasTab.Controls.Add(this.tabPage5);
-			this.AliasTab.Controls.Add(this.dateTab);
-			this.AliasTab.Controls.Add(this.tabPage4);
-			this.helpProvider1.SetHelpString(this.AliasTab, "Alternate website URLs pointing to the same website. Should start with \'HTTP://\'.");
-			this.AliasTab.ItemSize = new System.Drawing.Size(46, 18);
-			this.AliasTab.Location = new System.Drawing.Point(8, 8);
-			this.AliasTab.Name = "AliasTab";
-			this.AliasTab.SelectedIndex = 0;
-			this.helpProvider1.SetShowHelp(this.AliasTab, true);
-			this.AliasTab.Size = new System.Drawing.Size(320, 272);
-			this.AliasTab.TabIndex = 19;
+			this.configTabs.Controls.Add(this.tabPage1);
+			this.configTabs.Controls.Add(this.tabPage2);
+			this.configTabs.Controls.Add(this.tabPage3);
+			this.configTabs.Controls.Add(this.tabPage5);
+			this.configTabs.Controls.Add(this.dateTab);
+			this.configTabs.Controls.Add(this.tabPage4);
+			this.helpProvider1.SetHelpString(this.configTabs, "Alternate website URLs pointing to the same website. Should start with \'HTTP://\'.");
+			this.configTabs.ItemSize = new System.Drawing.Size(46, 18);
+			this.configTabs.Location = new System.Drawing.Point(8, 8);
+			this.configTabs.Name = "configTabs";
+			this.configTabs.SelectedIndex = 0;
+			this.helpProvider1.SetShowHelp(this.configTabs, true);
+			this.configTabs.Size = new System.Drawing.Size(320, 272);
+			this.configTabs.TabIndex = 19;
 			// 
 			// tabPage1
 			// 
@@ -830,16 +830,16 @@ namespace Talvinor.XlogControl
 			// 
 			// tabPage3
 			// 
-			this.tabPage3.Controls.Add(this.BrowseReportDest);
+			this.tabPage3.Controls.Add(this.browseReportDest);
 			this.tabPage3.Controls.Add(this.reportDest);
 			this.tabPage3.Controls.Add(this.label9);
 			this.tabPage3.Controls.Add(this.browseTrendXmlSource);
 			this.tabPage3.Controls.Add(this.webTrendsSource);
 			this.tabPage3.Controls.Add(this.label8);
-			this.tabPage3.Controls.Add(this.browsemapXmlSource);
+			this.tabPage3.Controls.Add(this.browseWebXmlSource);
 			this.tabPage3.Controls.Add(this.webXmlSource);
 			this.tabPage3.Controls.Add(this.label7);
-			this.tabPage3.Controls.Add(this.browseWebXmlSource);
+			this.tabPage3.Controls.Add(this.browseLogXmlSource);
 			this.tabPage3.Controls.Add(this.logXmlSource);
 			this.tabPage3.Controls.Add(this.label6);
 			this.tabPage3.Location = new System.Drawing.Point(4, 22);
@@ -919,7 +919,7 @@ namespace Talvinor.XlogControl
 			this.webURL.Size = new System.Drawing.Size(200, 20);
 			this.webURL.TabIndex = 41;
 			this.webURL.Text = "http://";
-			this.webURL.TextChanged += new System.EventHandler(this.webURL_TextChanged_1);
+			this.webURL.TextChanged += new System.EventHandler(this.webURL_TextChanged);
 			// 
 			// removeAlias
 			// 
@@ -978,7 +978,7 @@ namespace Talvinor.XlogControl
 			this.homepage.Size = new System.Drawing.Size(200, 20);
 			this.homepage.TabIndex = 35;
 			this.homepage.Text = "default.htm";
-			this.homepage.TextChanged += new System.EventHandler(this.homepage_TextChanged_1);
+			this.homepage.TextChanged += new System.EventHandler(this.homepage_TextChanged);
 			// 
 			// label10
 			// 
@@ -1217,10 +1217,10 @@ namespace Talvinor.XlogControl
 			this.ClientSize = new System.Drawing.Size(608, 317);
 			this.Controls.Add(this.newConfig);
 			this.Controls.Add(this.runXlog);
-			this.Controls.Add(this.AliasTab);
+			this.Controls.Add(this.configTabs);
 			this.Controls.Add(this.saveConfig);
 			this.Controls.Add(this.configView);
-			this.Controls.Add(this.button1);
+			this.Controls.Add(this.openConfig);
 			this.HelpButton = true;
 			this.helpProvider1.SetHelpString(this, "Opens a file selection dialog to choose a new configuration file to open.");
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
@@ -1229,7 +1229,7 @@ namespace Talvinor.XlogControl
 			this.helpProvider1.SetShowHelp(this, true);
 			this.Text = "Xlog configuration © Talvinor LLC, 2005";
 			this.Load += new System.EventHandler(this.Form1_Load);
-			this.AliasTab.ResumeLayout(false);
+			this.configTabs.ResumeLayout(false);
 			this.tabPage1.ResumeLayout(false);
 			this.groupBox2.ResumeLayout(false);
 			this.groupBox1.ResumeLayout(false);
@@ -1259,7 +1259,7 @@ namespace Talvinor.XlogControl
 		/// This opens an existing configuration file into the configuration editor. 
 		/// The editor deals with XML files in the format produced by the configurator.
 		/// </summary>
-		private void button1_Click(object sender, System.EventArgs e)
+		private void openConfig_Click(object sender, System.EventArgs e)
 		{
 			// openFileDialog1 is shared by several buttons, so each caller sets the properties it
 			// relies on.
@@ -1285,14 +1285,14 @@ namespace Talvinor.XlogControl
 				// The element must exist in the file. An empty one leaves webURL at its current
 				// value.
 				aNode = configuration.DocumentElement.SelectSingleNode("webPrimaryName");
-				XmlText xxTextNode = (XmlText)aNode.SelectSingleNode("text()");
-				if (xxTextNode != null)
-					webURL.Text = xxTextNode.Value;
+				XmlText webNameText = (XmlText)aNode.SelectSingleNode("text()");
+				if (webNameText != null)
+					webURL.Text = webNameText.Value;
 
 				aNode = configuration.DocumentElement.SelectSingleNode("logFiles/logfilespec");
 				if (aNode != null) // Do we have a wildcard spec?
 				{
-					// Unchecking fixedfiles runs radioButton1_CheckedChanged, which empties the
+					// Unchecking fixedfiles runs fixedfiles_CheckedChanged, which empties the
 					// logFiles just loaded. The two Text assignments below rebuild the logfilespec
 					// through the boxes' TextChanged handlers, path first, whenever the loaded
 					// text differs from the box.
@@ -1313,12 +1313,12 @@ namespace Talvinor.XlogControl
 
 
 				// This matches a startDate anywhere in the document, not only under daterange.
-				XmlNode dateRange = configuration.DocumentElement.SelectSingleNode("//startDate");
+				XmlNode startDate = configuration.DocumentElement.SelectSingleNode("//startDate");
 				// endDate is found before fixedDates below rebuilds daterange.
-				XmlNode endDateRange = configuration.DocumentElement.SelectSingleNode("//endDate");
-				if (dateRange != null)
+				XmlNode endDate = configuration.DocumentElement.SelectSingleNode("//endDate");
+				if (startDate != null)
 				{
-					XmlText textNode = (XmlText)dateRange.SelectSingleNode("text()");
+					XmlText textNode = (XmlText)startDate.SelectSingleNode("text()");
 					startDatePicker.Enabled = true;
 					endDatePicker.Enabled = true;
 					rollingDayCount.Enabled = false;
@@ -1331,9 +1331,9 @@ namespace Talvinor.XlogControl
 					// be readable in the culture the editor runs under.
 					startDatePicker.Text = textNode.Value;
 				}
-				if (endDateRange != null)
+				if (endDate != null)
 				{
-					XmlText textNode = (XmlText)endDateRange.SelectSingleNode("text()");
+					XmlText textNode = (XmlText)endDate.SelectSingleNode("text()");
 					endDatePicker.Text = textNode.Value;
 				}
 
@@ -1385,9 +1385,9 @@ namespace Talvinor.XlogControl
 				// The combos were cleared by InitialiseConfig, so they list exactly the loaded
 				// aliases and targets.
 				XmlNodeList aliases = configuration.DocumentElement.SelectNodes("aliases/webAlias");
-				foreach(XmlNode target in aliases)
+				foreach(XmlNode alias in aliases)
 				{
-					XmlText textNode = (XmlText)target.SelectSingleNode("text()");
+					XmlText textNode = (XmlText)alias.SelectSingleNode("text()");
 					if(textNode != null)
 						AliasCombo.Items.Add(textNode.Value);
 				}
@@ -1568,7 +1568,7 @@ namespace Talvinor.XlogControl
 			ViewConfig();
 		}
 
-		private void browseWebXmlSource_Click(object sender, System.EventArgs e)
+		private void browseLogXmlSource_Click(object sender, System.EventArgs e)
 		{
 			openFileDialog1.AddExtension = true;
 			openFileDialog1.DefaultExt = "xml";
@@ -1583,7 +1583,7 @@ namespace Talvinor.XlogControl
 			ViewConfig();
 		}
 
-		private void browsemapXmlSource_Click(object sender, System.EventArgs e)
+		private void browseWebXmlSource_Click(object sender, System.EventArgs e)
 		{
 			openFileDialog1.AddExtension = true;
 			openFileDialog1.DefaultExt = "xml";
@@ -1613,7 +1613,7 @@ namespace Talvinor.XlogControl
 			ViewConfig();
 		}
 
-		private void BrowseReportDest_Click(object sender, System.EventArgs e)
+		private void browseReportDest_Click(object sender, System.EventArgs e)
 		{
 			openFileDialog1.AddExtension = true;
 			openFileDialog1.DefaultExt = "htm";
@@ -1800,7 +1800,7 @@ namespace Talvinor.XlogControl
 			ViewConfig();
 		}
 
-		private void TrendsDest_TextChanged(object sender, System.EventArgs e)
+		private void trendsDest_TextChanged(object sender, System.EventArgs e)
 		{
 			XmlNode aNode = configuration.DocumentElement.SelectSingleNode("functions/createTrends");
 
@@ -1896,11 +1896,11 @@ namespace Talvinor.XlogControl
 			try 
 			{
 				// The key is only read, which needs no administrator rights. A missing key gives a
-				// null reger; that case and a missing value end in the catch, which asks the user
+				// null xlogKey; that case and a missing value end in the catch, which asks the user
 				// for the executable.
-				RegistryKey reger = Registry.LocalMachine.OpenSubKey(xlogRegistryName);
-				xlogPath = (string)reger.GetValue("runtime");
-				reger.Close();
+				RegistryKey xlogKey = Registry.LocalMachine.OpenSubKey(xlogRegistryName);
+				xlogPath = (string)xlogKey.GetValue("runtime");
+				xlogKey.Close();
 				if (xlogPath == null)
 						throw new Exception();
 			}
@@ -1943,10 +1943,10 @@ namespace Talvinor.XlogControl
 		}
 
 		/// <summary>
-		/// fullpath is a subkey path under HKLM, not a file path. Returns an empty string when no
+		/// keyName is a subkey path under HKLM, not a file path. Returns an empty string when no
 		/// file is chosen, which makes the caller's Process.Start fail.
 		/// </summary>
-		private string HandleBadXlogBatchLocation(string fullpath) 
+		private string HandleBadXlogBatchLocation(string keyName) 
 		{
 			// get the executable
 			openFileDialog1.AddExtension = true;
@@ -1965,15 +1965,15 @@ namespace Talvinor.XlogControl
 			// all is now well.
 			try
 			{
-				Registry.LocalMachine.CreateSubKey(fullpath).Close();
+				Registry.LocalMachine.CreateSubKey(keyName).Close();
 				// The key is created just above if it is missing, so this writable open finds it. Both
 				// steps need write access to HKLM. Without it the catch below lets this run go on with
 				// the chosen executable, which is then not stored.
-				RegistryKey reger = Registry.LocalMachine.OpenSubKey(fullpath, true);
+				RegistryKey xlogKey = Registry.LocalMachine.OpenSubKey(keyName, true);
 				// The chosen executable is stored under "runtime" so the next run finds it without
 				// asking.
-				reger.SetValue("runtime", xlog);
-				reger.Close();
+				xlogKey.SetValue("runtime", xlog);
+				xlogKey.Close();
 			}
 			catch
 			{
@@ -2069,7 +2069,7 @@ namespace Talvinor.XlogControl
 		/// radio buttons share groupBox1. The file list is dropped either way, so a switch never
 		/// keeps files of the other kind.
 		/// </summary>
-		private void radioButton1_CheckedChanged(object sender, System.EventArgs e)
+		private void fixedfiles_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if( fixedfiles.Checked)
 			{
@@ -2088,10 +2088,10 @@ namespace Talvinor.XlogControl
 
 		private void filepath_TextChanged(object sender, System.EventArgs e)
 		{
-			XmlNode logFiles = configuration.DocumentElement.SelectSingleNode("logFiles/logfilespec");
-			if (logFiles != null)
+			XmlNode fileSpec = configuration.DocumentElement.SelectSingleNode("logFiles/logfilespec");
+			if (fileSpec != null)
 			{
-				XmlNode logFilePath = logFiles.SelectSingleNode("logspecpath/text()");
+				XmlNode logFilePath = fileSpec.SelectSingleNode("logspecpath/text()");
 				logFilePath.Value = filepath.Text;
 				ViewConfig();
 			}
@@ -2099,37 +2099,37 @@ namespace Talvinor.XlogControl
 			{
 				// When there is no logfilespec, one is built from both boxes, so the path and the
 				// name are always stored together.
-				XmlNode lFiles = configuration.DocumentElement.SelectSingleNode("logFiles");
-				if(lFiles == null)
-					lFiles = configuration.DocumentElement.AppendChild(configuration.CreateElement("logFiles"));
-				logFiles = lFiles.AppendChild(configuration.CreateElement("logfilespec"));
-				XmlNode logFilePath = logFiles.AppendChild(configuration.CreateElement("logspecpath"));
-				XmlNode logFilespec = logFiles.AppendChild(configuration.CreateElement("logspecname"));
+				XmlNode logFiles = configuration.DocumentElement.SelectSingleNode("logFiles");
+				if(logFiles == null)
+					logFiles = configuration.DocumentElement.AppendChild(configuration.CreateElement("logFiles"));
+				fileSpec = logFiles.AppendChild(configuration.CreateElement("logfilespec"));
+				XmlNode logFilePath = fileSpec.AppendChild(configuration.CreateElement("logspecpath"));
+				XmlNode logSpecName = fileSpec.AppendChild(configuration.CreateElement("logspecname"));
 				logFilePath.AppendChild(configuration.CreateTextNode(filepath.Text));
-				logFilespec.AppendChild(configuration.CreateTextNode(filespecname.Text));
+				logSpecName.AppendChild(configuration.CreateTextNode(filespecname.Text));
 				ViewConfig();
 			}
 		}
 
 		private void filespecname_TextChanged(object sender, System.EventArgs e)
 		{
-			XmlNode logFiles = configuration.DocumentElement.SelectSingleNode("logFiles/logfilespec");
-			if (logFiles != null)
+			XmlNode fileSpec = configuration.DocumentElement.SelectSingleNode("logFiles/logfilespec");
+			if (fileSpec != null)
 			{
-				XmlNode logFilepecname = logFiles.SelectSingleNode("logspecname/text()");
-				logFilepecname.Value = filespecname.Text;
+				XmlNode logSpecName = fileSpec.SelectSingleNode("logspecname/text()");
+				logSpecName.Value = filespecname.Text;
 				ViewConfig();
 			}
 			else
 			{
-				XmlNode lFiles = configuration.DocumentElement.SelectSingleNode("logFiles");
+				XmlNode logFiles = configuration.DocumentElement.SelectSingleNode("logFiles");
 				// logFiles must exist here. InitialiseConfig creates it, but a loaded file may not
 				// contain it.
-				logFiles = lFiles.AppendChild(configuration.CreateElement("logfilespec"));
-				XmlNode logFilePath = logFiles.AppendChild(configuration.CreateElement("logspecpath"));
-				XmlNode logFilespec = logFiles.AppendChild(configuration.CreateElement("logspecname"));
+				fileSpec = logFiles.AppendChild(configuration.CreateElement("logfilespec"));
+				XmlNode logFilePath = fileSpec.AppendChild(configuration.CreateElement("logspecpath"));
+				XmlNode logSpecName = fileSpec.AppendChild(configuration.CreateElement("logspecname"));
 				logFilePath.AppendChild(configuration.CreateTextNode(filepath.Text));
-				logFilespec.AppendChild(configuration.CreateTextNode(filespecname.Text));
+				logSpecName.AppendChild(configuration.CreateTextNode(filespecname.Text));
 				ViewConfig();
 			}
 		}
@@ -2163,7 +2163,7 @@ namespace Talvinor.XlogControl
 				endDatePicker.Enabled = false;
 				rollingDayCount.Enabled = true;
 				XmlNode aRolling = aDateRange.AppendChild(configuration.CreateElement("rollingdays"));
-				aRolling = aRolling.AppendChild(configuration.CreateTextNode(rollingDayCount.Value.ToString()));
+				aRolling.AppendChild(configuration.CreateTextNode(rollingDayCount.Value.ToString()));
 			}
 			ViewConfig();
 		}
@@ -2187,15 +2187,15 @@ namespace Talvinor.XlogControl
 		{	
 			// Reached only in fixed mode, where startDate exists. The picker is disabled in
 			// rolling mode.
-			XmlNode aDateRange = configuration.DocumentElement.SelectSingleNode("daterange/startDate");
-			aDateRange.InnerText = startDatePicker.Value.ToLongDateString();
+			XmlNode startDate = configuration.DocumentElement.SelectSingleNode("daterange/startDate");
+			startDate.InnerText = startDatePicker.Value.ToLongDateString();
 			ViewConfig();
 		}
 
 		private void endDatePicker_ValueChanged(object sender, System.EventArgs e)
 		{
-			XmlNode aDateRange = configuration.DocumentElement.SelectSingleNode("daterange/endDate");
-			aDateRange.InnerText = endDatePicker.Value.ToLongDateString();
+			XmlNode endDate = configuration.DocumentElement.SelectSingleNode("daterange/endDate");
+			endDate.InnerText = endDatePicker.Value.ToLongDateString();
 			ViewConfig();
 		}
 
@@ -2219,9 +2219,9 @@ namespace Talvinor.XlogControl
 			configuration.DocumentElement.AppendChild(configuration.CreateElement("aliases"));
 			configuration.DocumentElement.AppendChild(configuration.CreateElement("logFiles"));
 			XmlNode aDateRange = configuration.DocumentElement.AppendChild(configuration.CreateElement("daterange"));
-			aDateRange = aDateRange.AppendChild(configuration.CreateElement("rollingdays"));
+			XmlNode aRolling = aDateRange.AppendChild(configuration.CreateElement("rollingdays"));
 			// 90 days matches the designer default of rollingDayCount.
-			aDateRange = aDateRange.AppendChild(configuration.CreateTextNode("90"));
+			aRolling.AppendChild(configuration.CreateTextNode("90"));
 			configuration.DocumentElement.AppendChild(configuration.CreateElement("functions"));
 			configuration.DocumentElement.AppendChild(configuration.CreateElement("targets"));
 			configuration.DocumentElement.AppendChild(configuration.CreateElement("webHomePage"));
@@ -2295,8 +2295,7 @@ namespace Talvinor.XlogControl
 		/// </summary>
 		private bool CheckForXMLMiner()
 		{
-			bool xmlMinerAvailable = false;
-			return xmlMinerAvailable;
+			return false;
 		}
 
         private void countryBox_CheckedChanged(object sender, System.EventArgs e)
@@ -2533,7 +2532,7 @@ namespace Talvinor.XlogControl
             ViewConfig();
         }
 
-        private void webURL_TextChanged_1(object sender, System.EventArgs e)
+        private void webURL_TextChanged(object sender, System.EventArgs e)
         {
             XmlNode aNode = configuration.DocumentElement.SelectSingleNode("webPrimaryName");
             if (aNode != null)
@@ -2543,7 +2542,7 @@ namespace Talvinor.XlogControl
             }
         }
 
-        private void homepage_TextChanged_1(object sender, System.EventArgs e)
+        private void homepage_TextChanged(object sender, System.EventArgs e)
         {
             XmlNode aNode = configuration.DocumentElement.SelectSingleNode("webHomePage");
             if (aNode != null)

@@ -167,10 +167,10 @@ namespace Talvinor.Tests
 		public void IntermediateTabSetsTheTreesAndReport()
 		{
 			string[][] files = new string[][] {
-				new string[] { "logXmlSource", "browseWebXmlSource", "logTree" },
-				new string[] { "webXmlSource", "browsemapXmlSource", "webTree" },
+				new string[] { "logXmlSource", "browseLogXmlSource", "logTree" },
+				new string[] { "webXmlSource", "browseWebXmlSource", "webTree" },
 				new string[] { "webTrendsSource", "browseTrendXmlSource", "trendsTree" },
-				new string[] { "reportDest", "BrowseReportDest", "report" } };
+				new string[] { "reportDest", "browseReportDest", "report" } };
 			using (FormHarness ui = new FormHarness())
 			{
 				foreach (string[] file in files)
@@ -234,7 +234,7 @@ namespace Talvinor.Tests
 		{
 			using (FormHarness ui = new FormHarness())
 			{
-				ui.Get<TabControl>("AliasTab").SelectedTab = ui.Get<TabPage>("dateTab");
+				ui.Get<TabControl>("configTabs").SelectedTab = ui.Get<TabPage>("dateTab");
 				DateTimePicker start = ui.Get<DateTimePicker>("startDatePicker");
 				ui.Get<RadioButton>("fixedDates").Checked = true;
 				Assert.Equal(0, ui.Count("daterange/rollingdays"));
@@ -309,7 +309,7 @@ namespace Talvinor.Tests
 					+ "<exclusions><iprange><ipaddress>192.168.1.1</ipaddress><ipaddress>192.168.1.20</ipaddress></iprange>"
 					+ "<ipaddress>10.0.0.1</ipaddress></exclusions><format>W3C</format></analysis>");
 
-				ui.Click("button1", first);
+				ui.Click("openConfig", first);
 
 				Assert.True(ui.Get<RadioButton>("wildcardfiles").Checked);
 				Assert.Equal("/var/log/web", ui.Get<TextBox>("filepath").Text);
@@ -336,7 +336,7 @@ namespace Talvinor.Tests
 					+ "<targets /><webHomePage>default.asp</webHomePage><logTree>weblog.xml</logTree><webTree>webmap.xml</webTree>"
 					+ "<trendsTree>webtrends.xml</trendsTree><report>report.htm</report><format>NCSA</format></analysis>");
 
-				ui.Click("button1", second);
+				ui.Click("openConfig", second);
 
 				Assert.True(ui.Get<RadioButton>("fixedfiles").Checked);
 				Assert.Equal("", ui.Get<TextBox>("filepath").Text);
@@ -375,7 +375,7 @@ namespace Talvinor.Tests
 
 				string saved = Shape(ui.Configuration);
 				ui.Click("newConfig");
-				ui.Click("button1", file);
+				ui.Click("openConfig", file);
 				Assert.Equal(saved, Shape(ui.Configuration));
 			}
 		}
@@ -390,10 +390,10 @@ namespace Talvinor.Tests
 			using (FormHarness ui = new FormHarness())
 			{
 				string missing = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
-				ui.Click("BrowseReportDest", missing);
+				ui.Click("browseReportDest", missing);
 				Assert.Equal(missing, ui.Text("report"));
 
-				List<string> messages = ui.Click("button1", missing);
+				List<string> messages = ui.Click("openConfig", missing);
 				Assert.Single(messages);
 				Assert.Equal(missing, ui.Text("report"));
 			}
@@ -473,7 +473,7 @@ namespace Talvinor.Tests
 				object old = SetRuntime(null);
 				try
 				{
-					ui.Click("BrowseReportDest", Path.Combine(folder, "report.htm"));
+					ui.Click("browseReportDest", Path.Combine(folder, "report.htm"));
 					Assert.Equal(new string[] { "You must select a valid executable!", "Please save the configuration file before running Xlog" }, ui.Click("runXlog"));
 					Assert.Null(Registry.LocalMachine.OpenSubKey(XlogKey).GetValue("runtime"));
 					List<string> messages = ui.Click("runXlog", StandIn);
