@@ -26,7 +26,7 @@ namespace Talvinor.Tests
 		}
 
 		/// <summary>
-		/// Job 1: the window opens on the default configuration, shown in the preview pane.
+		/// The window opens on the default configuration, shown in the preview pane.
 		/// </summary>
 		[Fact]
 		public void StartShowsTheDefaultConfigurationInThePreview()
@@ -47,7 +47,7 @@ namespace Talvinor.Tests
 		}
 
 		/// <summary>
-		/// Job 2: New config. puts every control and the configuration back to the defaults, and
+		/// New config. puts every control and the configuration back to the defaults, and
 		/// the configuration holds just what the controls show.
 		/// </summary>
 		[Fact]
@@ -81,7 +81,7 @@ namespace Talvinor.Tests
 		}
 
 		/// <summary>
-		/// Job 6: fixed log files chosen together, or a wildcard folder and name, and the log format.
+		/// Fixed log files chosen together, or a wildcard folder and name, and the log format.
 		/// </summary>
 		[Fact]
 		public void SourceTabSetsTheLogFilesAndFormat()
@@ -119,7 +119,7 @@ namespace Talvinor.Tests
 		}
 
 		/// <summary>
-		/// Job 7: each report box adds or removes its function, which holds the page typed or
+		/// Each report box adds or removes its function, which holds the page typed or
 		/// browsed for.
 		/// </summary>
 		[Fact]
@@ -161,7 +161,7 @@ namespace Talvinor.Tests
 		}
 
 		/// <summary>
-		/// Job 8: the intermediate files and the report page are typed or browsed for.
+		/// The intermediate files and the report page are typed or browsed for.
 		/// </summary>
 		[Fact]
 		public void IntermediateTabSetsTheTreesAndReport()
@@ -190,7 +190,7 @@ namespace Talvinor.Tests
 		}
 
 		/// <summary>
-		/// Job 9: the site's URL and home page are stored as typed; aliases and targets are added
+		/// The site's URL and home page are stored as typed; aliases and targets are added
 		/// once each, stored as text, and removed from both the list and the configuration.
 		/// </summary>
 		[Fact]
@@ -227,7 +227,7 @@ namespace Talvinor.Tests
 		}
 
 		/// <summary>
-		/// Job 10: fixed start and end dates from the pickers, or a rolling number of days.
+		/// Fixed start and end dates from the pickers, or a rolling number of days.
 		/// </summary>
 		[Fact]
 		public void DatesTabSetsFixedOrRollingDates()
@@ -253,7 +253,7 @@ namespace Talvinor.Tests
 		}
 
 		/// <summary>
-		/// Job 11: single addresses and ranges are excluded once each, a bad address is refused, and
+		/// Single addresses and ranges are excluded once each, a bad address is refused, and
 		/// a removed range leaves the configuration.
 		/// </summary>
 		[Fact]
@@ -288,7 +288,7 @@ namespace Talvinor.Tests
 		}
 
 		/// <summary>
-		/// Job 3: an opened file fills every control and becomes the configuration; a second one
+		/// An opened file fills every control and becomes the configuration; a second one
 		/// replaces all of it.
 		/// </summary>
 		[Fact]
@@ -355,7 +355,7 @@ namespace Talvinor.Tests
 		}
 
 		/// <summary>
-		/// Job 4: the first save asks for a file, a later one overwrites it without asking, and the
+		/// The first save asks for a file, a later one overwrites it without asking, and the
 		/// file opened again gives the same configuration.
 		/// </summary>
 		[Fact]
@@ -381,7 +381,7 @@ namespace Talvinor.Tests
 		}
 
 		/// <summary>
-		/// Job 3: after a browse, which lets its dialog name a file that does not exist, Open config.
+		/// After a browse, which lets its dialog name a file that does not exist, Open config.
 		/// still refuses a missing file and keeps the configuration.
 		/// </summary>
 		[Fact]
@@ -426,7 +426,7 @@ namespace Talvinor.Tests
 		private static readonly string StandIn = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "XLogBatch.exe");
 
 		/// <summary>
-		/// Job 5: after a save to a folder whose name has a space, Run Xlog starts the batch
+		/// After a save to a folder whose name has a space, Run Xlog starts the batch
 		/// processor found in the registry, which writes the report page of what was configured.
 		/// </summary>
 		[Fact]
@@ -461,7 +461,7 @@ namespace Talvinor.Tests
 		}
 
 		/// <summary>
-		/// Job 5: with no runtime in the registry Run Xlog asks for the executable, stores nothing
+		/// With no runtime in the registry Run Xlog asks for the executable, stores nothing
 		/// when that is cancelled after another dialog's use, else stores the one chosen, then
 		/// refuses to run a configuration that was never saved.
 		/// </summary>

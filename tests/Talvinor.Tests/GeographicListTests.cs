@@ -8,7 +8,7 @@ namespace Talvinor.Tests
 	public class GeographicListTests
 	{
 		/// <summary>
-		/// Job 12: a region holding a sub-region with two countries survives XmlSerializer both ways.
+		/// A region holding a sub-region with two countries survives XmlSerializer both ways.
 		/// </summary>
 		[Fact]
 		public void NestedRegionsAndCountriesAreWrittenAndReadBack()
